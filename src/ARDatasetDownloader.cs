@@ -71,17 +71,17 @@ public class ARDatasetDownloader
                 {
                     onProgress(new Progress { totalFileCount = downloadItems.Count, downloadedFileCount = downloaded, currentFileProgress = www.progress });
                 }
-                // A failed optional item does not abort, and polling continues until it is done. A
-                // required failure stops the run and leaves its message in ErrorMesssage.
-                if (www.error != null && item.mustSuccess)
-                {
-                    error = www.error;
-                    yield break;
-                }
                 yield return null;
             }
             if (cancelFlag)
             {
+                yield break;
+            }
+            // The error is there once the item is done. A failed optional item does not abort; a
+            // required failure stops the run and leaves its message in ErrorMesssage.
+            if (www.error != null && item.mustSuccess)
+            {
+                error = www.error;
                 yield break;
             }
             bool copying = true;
