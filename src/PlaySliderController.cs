@@ -140,11 +140,11 @@ public class PlaySliderController : MonoBehaviour
         slider.gameObject.SetActive(true);
         if (arPlayableController.IsPlaying())
         {
-            playButton.sprite = imgPlay;
+            playButton.sprite = imgPause;
         }
         else
         {
-            playButton.sprite = imgPause;
+            playButton.sprite = imgPlay;
         }
     }
 

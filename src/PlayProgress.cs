@@ -1,0 +1,6 @@
+// In milliseconds.
+public class PlayProgress
+{
+    public int Position { get; set; }
+    public int Duration { get; set; }
+}
