@@ -9,6 +9,7 @@ namespace UIWidgets.Tests
         [SerializeField] Accordion accordion;
         void Start()
         {
+            StartCoroutine(SimpleCheck());
         }
         
         IEnumerator SimpleCheck()
