@@ -135,11 +135,11 @@ public class WWW
     readonly Task<byte[]> request;
 
     public WWW(string url) { request = client.GetByteArrayAsync(url, cancel.Token); }
-    public bool isDone { get { return request.IsCompleted; } }
 
+    public bool isDone { get { return request.IsCompleted; } }
     public float progress { get { return isDone ? 1 : 0; } }
     public string error { get { return request.IsFaulted ? request.Exception.GetBaseException().Message : null; } }
-
     public byte[] bytes { get { return request.Result; } }
+
     public void Dispose() { cancel.Cancel(); }
 }
