@@ -34,7 +34,6 @@ for (string line; (line = Console.ReadLine()) != null; )
     {
         Engine.RunFrame();
     }
-    // As a button calls its handler: by name.
     typeof(PlaySliderController).GetMethod(words[0])?.Invoke(bar, null);
     Console.WriteLine("bar {0} {1}/{2}, {3} icon, {4}, camera {5}", bar.slider.gameObject.activeSelf ? "shown" : "hidden", bar.slider.value, bar.slider.maxValue,
         bar.playButton.sprite == bar.imgPlay ? "play" : "pause", bar.defaultUI.activeSelf ? "default UI" : "full screen", ARBuilder.Instance.CameraDeviceBehaviours[0].opened ? "open" : "closed");
@@ -42,7 +41,7 @@ for (string line; (line = Console.ReadLine()) != null; )
 
 public static class Scenes
 {
-    // Paced: a fetch takes a few frames, not thousands.
+    // Paced: a fetch takes a few frames.
     public static void Run()
     {
         while (Engine.RunFrame())
@@ -60,7 +59,6 @@ public static class Scenes
         return transfer;
     }
 
-    // A clip of 0 s: no content.
     public static PlaySliderController AR(double clipSeconds)
     {
         Engine.LoadScene();
@@ -97,7 +95,6 @@ public static class Scenes
             accordion.Items.Add(new AccordionItem { ToggleObject = new GameObject(name), ContentObject = new GameObject(name + " content"), Open = true });
         }
         accordion.Items.Skip(1).ToList().ForEach(accordion.ToggleItem);
-        // As Unity's loader sets it.
         var smokeTest = new GameObject("SmokeTest").AddComponent<SmokeTest>();
         typeof(SmokeTest).GetField("accordion", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(smokeTest, accordion);
         return accordion;

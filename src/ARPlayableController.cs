@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.Video;
 
-// Plays the tracked target's video, null while none is up.
 public class ARPlayableController : MonoBehaviour
 {
     public VideoPlayer video;

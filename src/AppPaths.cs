@@ -1,7 +1,6 @@
 using System.IO;
 using UnityEngine;
 
-// A folder exists once its path is handed out.
 public static class AppPaths
 {
     public static string CacheRoot

@@ -30,7 +30,6 @@ public class DownloadTests
         Assert.Equal("8 files", Download("first"));
         Assert.Equal("0/5", reports[0]);
         reports.Clear();
-        // From the cache each item is done at once: nothing to report.
         Assert.Equal("8 files", Download("again"));
         Assert.Equal("5/5", string.Join(" ", reports));
     }

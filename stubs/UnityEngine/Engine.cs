@@ -18,7 +18,6 @@ public static class Engine
         quit = false;
     }
 
-    // True while a coroutine is left and the app has not quit.
     public static bool RunFrame()
     {
         foreach (var component in components.ToArray())
