@@ -90,13 +90,24 @@ public class ARDatasetDownloader
             // the flag once per frame.
             System.Threading.Thread copyThread = new System.Threading.Thread(delegate ()
             {
-                www.CopyCache(dstPath);
+                try
+                {
+                    www.CopyCache(dstPath);
+                }
+                catch (Exception e)
+                {
+                    error = item.mustSuccess ? e.Message : null;
+                }
                 copying = false;
             });
             copyThread.Start();
             while (copying)
             {
                 yield return null;
+            }
+            if (error != null)
+            {
+                yield break;
             }
             // Counts finished items, so while the third of five is in flight, progress reports 2
             // of 5.

@@ -42,6 +42,8 @@ public class DownloadTests
         dataset.contents[1].content += "x";
         Assert.Contains("404", Download("broken"));
         Assert.False(File.Exists(AppPaths.GetLocalDatasetJsonFilePath("broken")));
+        dataset.contents[0].marker += "?" + new string('a', 300);
+        Assert.Contains("too long", Download("long"));
     }
 
     [Fact]
